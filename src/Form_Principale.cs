@@ -183,7 +183,7 @@ namespace BrameTix
                     sql = false;
 
                 // Obtention du nom du fichier sans chemin
-                int positionSlash = strNomFichier.LastIndexOf('\\') + 1;
+                int positionSlash = strNomFichier.LastIndexOf(Path.DirectorySeparatorChar) + 1;
                 strNomFichierSeul = strNomFichier.Substring(positionSlash, strNomFichier.Length - positionSlash);
 
                 // Vérification des fichiers contenus dans le dossier TEMP
@@ -275,7 +275,7 @@ namespace BrameTix
                 // Restauration d'Apache
                 lblInstructions.Text = "Restauration des programmes. Veuillez patienter ...";
                 lblInstructions.Refresh();
-                int retour = RestaurerDossier(@"C:\XAMPPLite\htdocs", @"C:\XAMPPLite\", "php"); 
+                int retour = RestaurerDossier("C:/XAMPPLite/htdocs", "C:/XAMPPLite/", "php"); 
                 // For the program files only, exit code 2 counts as success and adds no message.
                 // The data restore below reports every nonzero code that TraiteErreur knows.
                 if (retour == 2)
@@ -288,7 +288,7 @@ namespace BrameTix
                 // Restauration des bases de données
                 lblInstructions.Text = "Restauration des données. Veuillez patienter ...";
                 lblInstructions.Refresh();
-                int retour = RestaurerDossier(@"C:\XAMPPLite\mysql\data\", @"C:\XAMPPLite\mysql\", "sql");
+                int retour = RestaurerDossier("C:/XAMPPLite/mysql/data/", "C:/XAMPPLite/mysql/", "sql");
                 string erreur = TraiteErreur(retour);
                 if (erreur != null) strConclusion += erreur + "\n\r";
             }
@@ -324,14 +324,14 @@ namespace BrameTix
                 lblInstructions.Text = "Sauvegarde des données. Veuillez patienter ...";
                 lblInstructions.Refresh();
 
-                int retour_7za = Commande_DOS(chemin7za, " a -tzip -r \"" + strNomFichier + "sql\" " + "C:\\XAMPPLite\\mysql\\data");
+                int retour_7za = Commande_DOS(chemin7za, " a -tzip -r \"" + strNomFichier + "sql\" " + "C:/XAMPPLite/mysql/data");
                 erreur = TraiteErreur(retour_7za);
                 if (erreur != null) strConclusion += erreur + "\n\r";
 
                 // 2 - Sauvegarde des programmes - Compression du dossier HTDOCS 
                 lblInstructions.Text = "Sauvegarde des programmes. Veuillez patienter ...";
                 lblInstructions.Refresh();
-                retour_7za = Commande_DOS(chemin7za, " a -tzip -r \"" + strNomFichier + "php\" " + "C:\\XAMPPLite\\htdocs");
+                retour_7za = Commande_DOS(chemin7za, " a -tzip -r \"" + strNomFichier + "php\" " + "C:/XAMPPLite/htdocs");
                 erreur = TraiteErreur(retour_7za);
                 if (erreur != null) strConclusion += erreur + "\n\r";
 
