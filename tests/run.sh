@@ -12,33 +12,100 @@ click() { local w; w=$(win "$1") && xdotool mousemove --window "$w" 5 5 click 1 
 screen() { import -window root png:- | convert - -resize 300% png:- | tesseract stdin stdout 2>/dev/null; }
 ended() { for _ in $(seq 20); do kill -0 "$app" 2>/dev/null || return 0; sleep 0.5; done; return 1; }
 
-# start the program with the given arguments in a fresh working folder $dir
-start() {
-  dir=$(mktemp -d) && mkdir -p "$dir/C:/XAMPPLite/htdocs" "$dir/C:/XAMPPLite/mysql/data" "$dir/temp"
-  Xvfb -displayfd 3 -screen 0 1024x768x24 3>"$dir/display" >/dev/null 2>&1 & xvfb=$!
-  while [ ! -s "$dir/display" ]; do sleep 0.1; done
-  export DISPLAY=:$(cat "$dir/display")
-  (cd "$dir" && MONO_IOMAP=all temp="$dir/temp" exec mono "$exe" "$@" >"$dir/out.log" 2>&1) & app=$!
+# a fresh working folder $dir, holding C:/XAMPPLite with two or more files in each folder, on its own display
+setup() {
+  dir=$(mktemp -d) && cd "$dir" && mkdir -p C:/XAMPPLite/htdocs/css C:/XAMPPLite/mysql/data/shop temp
+  echo '<?php echo 1;' >C:/XAMPPLite/htdocs/index.php && echo 'p {}' >C:/XAMPPLite/htdocs/css/site.css
+  echo frm >C:/XAMPPLite/mysql/data/shop/items.frm && echo ib >C:/XAMPPLite/mysql/data/ibdata1
+  Xvfb -displayfd 3 -screen 0 1024x768x24 3>display >/dev/null 2>&1 & xvfb=$!
+  while [ ! -s display ]; do sleep 0.1; done
+  export DISPLAY=:$(cat display)
 }
-stop() { kill "$app" "$xvfb" 2>/dev/null; wait "$app" "$xvfb" 2>/dev/null; rm -rf "$dir"; }
+run() { HOME=$dir MONO_IOMAP=all temp="$dir/temp" mono "$exe" "$@" >>out.log 2>&1 & app=$!; }
+choose() { local w; w=$(win 'Choix du fichier') && xdotool windowfocus --sync "$w" type "$1" && xdotool key Return; }
+# the box that ends a backup or restore is shown; OK ends the program
+finish() { win '^OK$'; click '^OK$'; ended; }
+# backs up to b.lmbzip through BACKUP and keeps a copy of what was backed up in saved/
+backup() { run BACKUP && choose "$dir/b.lmbzip" && finish && cp -r C:/XAMPPLite saved; }
+# changes a file, adds one and deletes one in htdocs and in data
+change() {
+  cd C:/XAMPPLite && echo changed >htdocs/index.php && echo new >htdocs/new.php && rm htdocs/css/site.css
+  echo changed >mysql/data/ibdata1 && echo new >mysql/data/new.frm && rm mysql/data/shop/items.frm && cd "$dir"
+}
 
-check() {  # run test $1 and count it
-  ( set -e; trap stop EXIT; "$1" >/dev/null )
+stop() { set +e; kill -9 "$app"; kill "$xvfb"; wait "$app" "$xvfb"; cd /; rm -rf "$dir"; } 2>/dev/null
+
+# each test runs under set -e, one command a step: a failing step fails the test
+check() {
+  ( set -e; trap stop EXIT; setup; "$1" >/dev/null )
   if [ $? -eq 0 ]; then passed=$((passed + 1)); echo "ok $1"; else failed=$((failed + 1)); echo "FAILED $1"; fi
 }
 
 test_main_menu() {
-  start
-  win '^Sauvegarder$' && win '^Restaurer$' && win '^Que voulez-vous faire \?$'
+  run
+  win '^Sauvegarder$'; win '^Restaurer$'; win '^Que voulez-vous faire \?$'
 }
 
 test_unknown_argument_shows_usage_and_ends() {
-  start FOO
-  win '^OK$' >/dev/null
+  run FOO
+  win '^OK$'
   screen | grep -q 'RESTORE ou BACKUP'
-  click '^OK$' && ended
+  click '^OK$'; ended
 }
 
-for t in $(declare -F | awk '$3 ~ /^test_/ { print $3 }'); do check "$t"; done
+test_backup() {
+  run BACKUP; choose "$dir/b.lmbzip"; win '^OK$'
+  xdotool search --name '^Sauvegarde r.*ussie\.$'
+  finish
+  [ ! -e b.lmbzipsql ]; [ ! -e b.lmbzipphp ]
+  7za x -ox b.lmbzip; 7za x -ox x/b.lmbzipsql; 7za x -ox x/b.lmbzipphp
+  diff -r x/data C:/XAMPPLite/mysql/data; diff -r x/htdocs C:/XAMPPLite/htdocs
+}
+
+test_restore_argument_any_case() {
+  backup; change
+  run restore; choose "$dir/b.lmbzip"; win '^OK$'
+  xdotool search --name '^Restauration r.*ussie\.$'
+  finish
+  diff -r saved C:/XAMPPLite; [ -z "$(ls temp)" ]
+}
+
+test_restore_choice() {
+  backup; change; cp -r C:/XAMPPLite changed
+  run; click '^Restaurer$'; choose "$dir/b.lmbzip"
+  click 'Base de donn'; click '^Fichiers programme$'; click '^Lancer la restauration$'; sleep 1
+  [ -z "$(xdotool search --onlyvisible --name '^OK$')" ]; diff -r changed C:/XAMPPLite
+  click '^Fichiers programme$'; click '^Lancer la restauration$'; finish
+  diff -r saved/htdocs C:/XAMPPLite/htdocs; diff -r changed/mysql C:/XAMPPLite/mysql
+}
+
+test_restore_cancel_returns_to_menu() {
+  backup
+  run; click '^Restaurer$'; choose "$dir/b.lmbzip"; click '^Annuler$'
+  win '^Que voulez-vous faire \?$'; win '^Sauvegarder$'
+}
+
+test_archive_without_backup_shows_error() {
+  echo text >readme.txt; 7za a -tzip bad.lmbzip readme.txt
+  run; click '^Restaurer$'; choose "$dir/bad.lmbzip"; win '^OK$'
+  screen | grep -q 'ouverture du fichier de sauvegarde'
+  click '^OK$'; win '^Que voulez-vous faire \?$'
+}
+
+test_backup_missing_data_reports_warning() {
+  rm -r C:/XAMPPLite/mysql
+  run BACKUP; choose "$dir/b.lmbzip"; win '^OK$'
+  screen | grep -q 'Certains fichiers'
+  [ -z "$(xdotool search --name 'Sauvegarde r.*ussie')" ]
+}
+
+test_restore_error_code_2_counts_only_for_data() {
+  echo junk >b.lmbzipsql; echo junk >b.lmbzipphp; 7za a -tzip b.lmbzip b.lmbzipsql b.lmbzipphp
+  run RESTORE; choose "$dir/b.lmbzip"; win '^OK$'
+  [ "$(screen | grep -c 'Une erreur est survenue')" = 1 ]
+  [ -z "$(xdotool search --name 'Restauration r.*ussie')" ]
+}
+
+for t in ${@:-$(declare -F | awk '$3 ~ /^test_/ { print $3 }')}; do check "$t"; done
 echo "$passed passed, $failed failed"
 [ "$failed" -eq 0 ]
