@@ -24,7 +24,7 @@ setup() {
 run() { HOME=$dir MONO_IOMAP=all temp="$dir/temp" mono "$exe" "$@" >>out.log 2>&1 & app=$!; }
 choose() { local w; w=$(win 'Choix du fichier') && xdotool windowfocus --sync "$w" type "$1" && xdotool key Return; }
 # the box that ends a backup or restore is shown; OK ends the program
-finish() { win '^OK$'; click '^OK$'; ended; }
+finish() { click '^OK$' && ended; }
 # backs up to b.lmbzip through BACKUP and keeps a copy of what was backed up in saved/
 backup() { run BACKUP && choose "$dir/b.lmbzip" && finish && cp -r C:/XAMPPLite saved; }
 # changes a file, adds one and deletes one in htdocs and in data
