@@ -276,10 +276,6 @@ namespace BrameTix
                 lblInstructions.Text = "Restauration des programmes. Veuillez patienter ...";
                 lblInstructions.Refresh();
                 int retour = RestaurerDossier("C:/XAMPPLite/htdocs", "C:/XAMPPLite/", "php"); 
-                // For the program files only, exit code 2 counts as success and adds no message.
-                // The data restore below reports every nonzero code that TraiteErreur knows.
-                if (retour == 2)
-                    retour = 0;
                 string erreur = TraiteErreur(retour);
                 if (erreur != null) strConclusion += erreur + "\n\r";
             }
@@ -369,11 +365,14 @@ namespace BrameTix
             OurProcess.EnableRaisingEvents = false;
             ProcessStartInfo info = new ProcessStartInfo(executable, arguments);
             info.WindowStyle = ProcessWindowStyle.Hidden;
-            OurProcess = Process.Start(info);
+            OurProcess.StartInfo = info;
+            OurProcess.Start();
             // This blocks the UI thread until the tool exits. That is why each label is refreshed
             // by hand before the call.
             OurProcess.WaitForExit();
-            return OurProcess.ExitCode;
+            int retour = OurProcess.ExitCode;
+            OurProcess.Dispose();
+            return retour;
 
         }
 
@@ -425,6 +424,9 @@ namespace BrameTix
 
         private void btnAnnuler_Click(object sender, EventArgs e)
         {
+            // On détruit les fichiers temporaires extraits par Restaurer
+            if (File.Exists(Environment.GetEnvironmentVariable("temp") + "\\" + strNomFichierSeul + "php")) File.Delete(Environment.GetEnvironmentVariable("temp") + "\\" + strNomFichierSeul + "php");
+            if (File.Exists(Environment.GetEnvironmentVariable("temp") + "\\" + strNomFichierSeul + "sql")) File.Delete(Environment.GetEnvironmentVariable("temp") + "\\" + strNomFichierSeul + "sql");
             InitialiserMenuPrincipal();
         }
     }

@@ -99,10 +99,10 @@ test_backup_missing_data_reports_warning() {
   [ -z "$(xdotool search --name 'Sauvegarde r.*ussie')" ]
 }
 
-test_restore_error_code_2_counts_only_for_data() {
+test_restore_error_code_2_reported_for_each_part() {
   echo junk >b.lmbzipsql; echo junk >b.lmbzipphp; 7za a -tzip b.lmbzip b.lmbzipsql b.lmbzipphp
   run RESTORE; choose "$dir/b.lmbzip"; win '^OK$'
-  [ "$(screen | grep -c 'Une erreur est survenue')" = 1 ]
+  [ "$(screen | grep -c 'Une erreur est survenue')" = 2 ]
   [ -z "$(xdotool search --name 'Restauration r.*ussie')" ]
 }
 
