@@ -175,7 +175,7 @@ namespace BrameTix
                 lblInstructions.Refresh();
 
                 // Décompression du contenu en local
-                int retour_7za = Commande_DOS(chemin7za, " -tzip x -y \"" + strNomFichier + "\"  -o\"" + Environment.GetEnvironmentVariable("temp") + "\"");
+                Commande_DOS(chemin7za, " -tzip x -y \"" + strNomFichier + "\"  -o\"" + Environment.GetEnvironmentVariable("temp") + "\"");
 
                 // Parcours du fichier pour vérifier les fichiers qu'il contient.
 
