@@ -117,7 +117,7 @@ namespace BrameTix
             // The file name is read even on cancel, but callers only use it when true is returned.
             strNomFichier = saveFileDialog.FileName;
 
-            if (result != DialogResult.OK) // Test that result != OK 
+            if (result != DialogResult.OK)
             {
                 return false;
             }
@@ -136,7 +136,7 @@ namespace BrameTix
             DialogResult result = openFileDialog.ShowDialog();
             strNomFichier = openFileDialog.FileName;
 
-            if (result != DialogResult.OK) // Test that result != OK 
+            if (result != DialogResult.OK)
             {
                 return false;
             }
