@@ -257,9 +257,7 @@ namespace BrameTix
             // Each inner archive stores the folder itself (htdocs or data), so extracting into the
             // parent folder recreates it in place. The -y switch answers yes to every overwrite
             // prompt.
-            int retour = Commande_DOS(chemin7za, " -tzip x -y \"" + Environment.GetEnvironmentVariable("temp") + "\\" + strNomFichierSeul + extension + "\"  -o" + dossierParent);
-
-            return retour;
+            return Commande_DOS(chemin7za, " -tzip x -y \"" + Environment.GetEnvironmentVariable("temp") + "\\" + strNomFichierSeul + extension + "\"  -o" + dossierParent);
 
         }
 
